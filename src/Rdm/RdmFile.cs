@@ -60,10 +60,9 @@ namespace RdmTools.Lib.Rdm
                         Int16 val = reader.ReadInt16();
 
                         Data[x, y] = val;
-                        // MinValue and MaxValue start at 0, so they always include zero even if
-                        // every sample is positive or negative.
-                        if (val < MinValue) MinValue = val;
-                        if (val > MaxValue) MaxValue = val;
+                        // The first sample sets both MinValue and MaxValue.
+                        if (val < MinValue || (x == 0 && y == 0)) MinValue = val;
+                        if (val > MaxValue || (x == 0 && y == 0)) MaxValue = val;
 
                         x++;
                         if (x >= Width * ValuesPerDegree)
