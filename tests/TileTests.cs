@@ -16,6 +16,8 @@ namespace RdmTools.Lib.Tests
     public class TileFixture
     {
         public static readonly LatLon TopLeft = new LatLon(83, 9);
+        /// <summary>A coordinate in the tile, at pixel (188, 1200).</summary>
+        public static readonly LatLon Coords = new LatLon(84, 10.5);
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "rdmtools-" + Guid.NewGuid());
         public readonly string Png;
 
@@ -25,7 +27,7 @@ namespace RdmTools.Lib.Tests
         {
             System.IO.Directory.CreateDirectory(Dir);
             var raw = WriteRaw(Dir, 376, 3601, Sample);
-            Png = Path.Combine(Dir, Dtm3PositionEncoder.GetDtm3Filename(new LatLon(84, 10.5)) + ".png");
+            Png = Path.Combine(Dir, Dtm3PositionEncoder.GetDtm3Filename(Coords) + ".png");
             new Dtm3File(raw).Export(Png);
         }
 
@@ -94,10 +96,9 @@ namespace RdmTools.Lib.Tests
         public void GridGivesTheSampleFromTheTileNamedForTheCoordinate()
         {
             var grid = new Dtm3Grid(_tile.Dir);
-            var coords = new LatLon(84, 10.5);
 
-            Assert.True(grid.HasFileFor(coords));
-            Assert.Equal((int)TileFixture.Sample(188, 1200), grid.GetData(coords));
+            Assert.True(grid.HasFileFor(TileFixture.Coords));
+            Assert.Equal((int)TileFixture.Sample(188, 1200), grid.GetData(TileFixture.Coords));
         }
 
         [Fact]
@@ -116,10 +117,9 @@ namespace RdmTools.Lib.Tests
             var geoData = new Dtm3GeoData(_tile.Png, TileFixture.TopLeft);
             try
             {
-                var coords = new LatLon(84, 10.5);
-                Assert.Equal((int)TileFixture.Sample(188, 1200), geoData.GetData(coords));
+                Assert.Equal((int)TileFixture.Sample(188, 1200), geoData.GetData(TileFixture.Coords));
 
-                var window = geoData.GetGrid(coords, 3, 2);
+                var window = geoData.GetGrid(TileFixture.Coords, 3, 2);
                 Assert.Equal(3, window.GetLength(0));
                 Assert.Equal(2, window.GetLength(1));
                 for (int x = 0; x < 3; x++)
