@@ -127,6 +127,12 @@ namespace RdmTools.Lib.Tests
                         Assert.Equal((int)TileFixture.Sample(187 + x, 1199 + y), window[x, y]);
 
                 Assert.Throws<ArgumentException>(() => geoData.GetData(new LatLon(86, 10.5)));
+
+                // A file that is not an image is released when the constructor throws.
+                var notImage = Path.Combine(_tile.Dir, "not-image.png");
+                File.WriteAllText(notImage, "not an image");
+                Assert.Throws<ArgumentException>(() => new Dtm3GeoData(notImage, TileFixture.TopLeft));
+                File.Open(notImage, FileMode.Open, FileAccess.Write).Dispose();
             }
             finally
             {

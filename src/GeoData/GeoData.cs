@@ -28,10 +28,20 @@ namespace RdmTools.Lib.GeoData
             // The stream stays open for the object's lifetime because an image loaded from a
             // stream needs that stream kept open.
             _fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
-            _image = Image.FromStream(_fs);
-            // Copies into a separate Bitmap so that GetPixel works on a standalone bitmap rather
-            // than the stream-backed image.
-            _data = new Bitmap(_image);
+            try
+            {
+                _image = Image.FromStream(_fs);
+                // Copies into a separate Bitmap so that GetPixel works on a standalone bitmap rather
+                // than the stream-backed image.
+                _data = new Bitmap(_image);
+            }
+            catch
+            {
+                // A file that is not a readable image is released before the exception leaves.
+                _image?.Dispose();
+                _fs.Dispose();
+                throw;
+            }
         }
 
         /// <summary>

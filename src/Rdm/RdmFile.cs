@@ -82,13 +82,15 @@ namespace RdmTools.Lib.Rdm
             // With no codec given, heights are written in the default altitude colour encoding.
             encoder = encoder ?? new DefaultAltitudeCodec(); 
 
-            var image = new Bitmap(Width * ValuesPerDegree, Height * ValuesPerDegree);
-            for (int y = 0; y < Height * ValuesPerDegree; y++)
+            using (var image = new Bitmap(Width * ValuesPerDegree, Height * ValuesPerDegree))
             {
-                for (int x = 0; x < Width * ValuesPerDegree; x++)
-                    image.SetPixel(x, y, encoder.Encode(Data[x, y]));
+                for (int y = 0; y < Height * ValuesPerDegree; y++)
+                {
+                    for (int x = 0; x < Width * ValuesPerDegree; x++)
+                        image.SetPixel(x, y, encoder.Encode(Data[x, y]));
+                }
+                image.Save(filename, ImageFormat.Png);
             }
-            image.Save(filename, ImageFormat.Png);
         }
 
     }
