@@ -50,11 +50,11 @@ namespace RdmTools.Lib.PosEncoder
 
         public static string GetDtm3Filename(LatLon coords, string prefix="dtm3_")
         {
-            var geoCenter = GetDtm3FileTopLeft(coords);
+            var topLeft = GetDtm3FileTopLeft(coords);
             // Non-negative values are padded to two digits, e.g. 7 becomes "07"; negatives keep
             // their sign without padding.
-            var lat = geoCenter.Lat < 0 ? $"{geoCenter.Lat:0}" : $"{geoCenter.Lat:00}";
-            var lon = geoCenter.Lon < 0 ? $"{geoCenter.Lon:0}" : $"{geoCenter.Lon:00}";
+            var lat = topLeft.Lat < 0 ? $"{topLeft.Lat:0}" : $"{topLeft.Lat:00}";
+            var lon = topLeft.Lon < 0 ? $"{topLeft.Lon:0}" : $"{topLeft.Lon:00}";
             return prefix + lat + @"_" + lon;
         }
 
