@@ -54,8 +54,7 @@ namespace RdmTools.Lib.GeoData
         {
             var geoFilename = Dtm3PositionEncoder.GetDtm3Filename(coords, _prefix);
             // Tiles are looked up as <prefix><lat>_<lon>.png directly inside the data path.
-            var filename = _dataPath + @"/" + geoFilename + @".png";
-            return filename;
+            return _dataPath + @"/" + geoFilename + @".png";
         }
 
     }

@@ -62,9 +62,8 @@ namespace RdmTools.Lib.GeoData
         {
             var pos = _posEncoder.EncodePosition(coords);
             var colorData = _data.GetPixel(pos.X, pos.Y);
-            object data = _codec.Decode(colorData);
 
-            return data;
+            return _codec.Decode(colorData);
         }
 
         public object[,] GetGrid(LatLon coords, int width, int height)
@@ -86,9 +85,8 @@ namespace RdmTools.Lib.GeoData
                     // No bounds clamping: a window reaching past the image edge makes GetPixel
                     // throw.
                     var colorData = _data.GetPixel(pos.X + x, pos.Y + y);
-                    object data = _codec.Decode(colorData);
 
-                    res[x, y] = data;
+                    res[x, y] = _codec.Decode(colorData);
     
                 }
             }

@@ -50,7 +50,7 @@ namespace RdmTools.Lib.GeoData
             JObject jsonObject = JObject.Parse(jsonString);
 
             // A missing key makes SelectToken return null, so the following ToObject call throws.
-            Dictionary<string, double> jsonValues = new Dictionary<string, double>()
+            return new Dictionary<string, double>()
             {
                 { "scaleLon", jsonObject.SelectToken("$.longitude.scale").ToObject<double>()},
                 { "scaleLat", jsonObject.SelectToken("$.latitude.scale").ToObject<double>()},
@@ -61,8 +61,6 @@ namespace RdmTools.Lib.GeoData
                 { "imgWidth", jsonObject.SelectToken("$.image.width").ToObject<int>()},
                 { "imgHeight", jsonObject.SelectToken("$.image.height").ToObject<int>()}
             };
-
-            return jsonValues;
         }
 
     }
