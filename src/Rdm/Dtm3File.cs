@@ -1,4 +1,5 @@
 using System.IO;
+using RdmTools.Lib.PosEncoder;
 
 namespace RdmTools.Lib.Rdm
 {
@@ -8,8 +9,8 @@ namespace RdmTools.Lib.Rdm
         /// Width is derived from file length: bytes / 3601 rows / 2 bytes per sample.
         /// </summary>
         public Dtm3File(string filename) : base(filename, 
-            (int)(new FileInfo(filename).Length / 3601 / 2), 
-            3601, 1)
+            (int)(new FileInfo(filename).Length / Dtm3PositionEncoder.TileHeight / 2), 
+            Dtm3PositionEncoder.TileHeight, 1)
         {
         }
     }
