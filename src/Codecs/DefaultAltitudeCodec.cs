@@ -18,7 +18,7 @@ namespace RdmTools.Lib.Codecs
 
             data -= MinimalHeight;
             var r = (data / 65536) % 256;
-            var g = (data / 256) % 256; ;
+            var g = (data / 256) % 256;
             var b = data % 256;
 
             return Color.FromArgb(255, r, g, b);

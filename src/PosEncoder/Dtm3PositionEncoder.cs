@@ -21,7 +21,7 @@ namespace RdmTools.Lib.PosEncoder
         /// Longitude pixels shrink with cos(latitude) taken one degree below the top edge; 57.296
         /// converts degrees to radians. At Lat 44 it is about 3601*cos(45°) = 2546.
         /// </summary>
-        public int TileWidth => (int)Math.Truncate(TileHeight * Math.Cos(((_bounds.TopLeft.Lat + 1)) / 57.296));
+        public int TileWidth => (int)Math.Truncate(TileHeight * Math.Cos((_bounds.TopLeft.Lat + 1) / 57.296));
 
         public Point EncodePosition(LatLon coords)
         {
